@@ -94,23 +94,23 @@ public class MenuCanvas : MonoBehaviour
 		switch (dayNum) 
 		{
 		case 1:
-			settingManager.currentNight = dayNum;
+			settingManager.currentNight = dayNum - 1;
 
 			break;
 		case 2:
-			settingManager.currentNight = dayNum;
+			settingManager.currentNight = dayNum - 1;
 
 			break;
 		case 3:
-			settingManager.currentNight = dayNum;
+			settingManager.currentNight = dayNum - 1;
 
 			break;
 		case 4:
-			settingManager.currentNight = dayNum;
+			settingManager.currentNight = dayNum - 1;
 
 			break;
 		case 5:
-			settingManager.currentNight = dayNum;
+			settingManager.currentNight = dayNum - 1;
 
 			break;
 		// Any value outside 1 to 5 falls back to night 4.

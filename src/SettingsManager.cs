@@ -540,8 +540,7 @@ public class SettingsManager : MonoBehaviour {
 
 	public int GetNightMonsterCount()
 	{
-		// currentNight is 0-based here, while the menu stores 1 to 5, so menu night 5 indexes past
-		// a five-entry list.
+		// currentNight is 0-based, so night 1 reads entry 0.
 		return nightMonsterCount [currentNight];
 	}
 
