@@ -22,6 +22,8 @@ public class AudioManager : MonoBehaviour
 
     private void Awake()
     {
+        ambiantSound.Play();
+        randomNoiseCoroutine = StartCoroutine(RandomNoiseTick());
     }
 
     /// <summary>
