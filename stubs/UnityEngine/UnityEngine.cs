@@ -56,21 +56,17 @@ namespace UnityEngine
             Time.deltaTime = step * Time.timeScale;
             Time.time += Time.deltaTime;
 
-            List<MonoBehaviour> running = behaviours.Where(b => b && b.enabled && b.gameObject.activeInHierarchy).ToList();
+            List<MonoBehaviour> running = behaviours.Where(b => b.enabled && b.gameObject.activeInHierarchy).ToList();
             foreach (MonoBehaviour b in running.Where(b => !b.started))
             {
                 b.started = true;
                 Call(b, "Start");
             }
-            running.ForEach(b => { if (b && b.enabled) Call(b, "Update"); });
+            running.ForEach(b => { if (b.enabled) Call(b, "Update"); });
 
             foreach (Invocation i in invocations.ToList())
             {
-                if (!i.owner)
-                {
-                    invocations.Remove(i);
-                }
-                else if (i.due <= Time.time)
+                if (i.due <= Time.time)
                 {
                     if (i.repeat < 0f) invocations.Remove(i); else i.due += i.repeat;
                     Call(i.owner, i.method);
@@ -103,7 +99,6 @@ namespace UnityEngine
             routines.RemoveAll(c => !c.owner);
             invocations.RemoveAll(i => !i.owner);
             Debug.Log("Scene: " + scenes[index].name);
-            waking.Clear();
             scenes[index].build();
             // Every field of the scene is set before the first Awake, as when the engine loads a
             // scene file.
@@ -165,7 +160,7 @@ namespace UnityEngine
         static void Step(Coroutine c)
         {
             bool more = false;
-            Safe(() => more = c.owner && c.routine.MoveNext());
+            Safe(() => more = c.routine.MoveNext());
             if (!more)
             {
                 routines.Remove(c);
