@@ -118,11 +118,12 @@ public class Monster
             int _randomInput = _currentRoom.input.Length; //Кол-во входов
             int _newRoomNum = _currentRoom.input[Random.Range(0, _randomInput)]; //Куда пойти из входов
             int _newListId = _currentMapping.FindIndex(x => x.value == _newRoomNum); //Перевод в ID
-            // If no input room has space this loop never ends and the game freezes in that frame.
+            // While no input room has space the monster waits in place, as for the outputs below.
             while (!Game.This.roomScripts[_newListId].IsHavePlace())
             {
                 _newRoomNum = _currentRoom.input[Random.Range(0, _randomInput)];
                 _newListId = _currentMapping.FindIndex(x => x.value == _newRoomNum);
+                yield return new WaitForSeconds(0.5f);
             }
             Game.This.roomScripts[_roomListId].RemoveMonster(_monsterType);
             _roomNum = _newRoomNum;
@@ -163,6 +164,7 @@ public class Monster
                     {
                         _newRoomNum = _currentRoom.input[Random.Range(0, _inputLength)];
                         _newListId = _currentMapping.FindIndex(x => x.value == _newRoomNum);
+                        yield return new WaitForSeconds(0.5f);
                     }
                     Game.This.roomScripts[_roomListId].RemoveMonster(_monsterType);
                     _roomNum = _newRoomNum;

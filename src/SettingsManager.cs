@@ -387,11 +387,11 @@ public class SettingsManager : MonoBehaviour {
 	{
 		//считаем комнаты по 0 триггер
 		//-1 - ST_1
-		new MapPoint(){value = -3, input = new int[] {1, 2}, output = new int[0]},
+		new MapPoint(){value = -3, input = new int[] {3, 4}, output = new int[0]},
 		//-2 - ST_2
 		new MapPoint(){value = -2, input = new int[] {2, 3}, output = new int[0]},
 		//-3 - ST_3
-		new MapPoint(){value = -1, input = new int[] {3, 4}, output = new int[0]},
+		new MapPoint(){value = -1, input = new int[] {1, 2}, output = new int[0]},
 		//1 - SL_1 - спавн 1
 		new MapPoint(){value = 1, input = new int[] {5}, output = new int[]{-1}},
 		//2 - SL_2 - спавн 2

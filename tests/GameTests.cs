@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -246,6 +247,18 @@ public class GameTests
         WaitForMonsterAtDoor();
         Run("wait 5.5", "click Back To Menu");
         Assert.True(GameObject.Find("Start"));
+        // With the doors closed, each monster that leaves a door steps back into a room that leads to it
+        int from = Log.Length;
+        Run("click Start", "click Left Door", "click Center Door", "click Right Door", "wait 100");
+        var moves = Regex.Matches(Log.Substring(from), @"(\w+) : (-?\d+)").Select(m => (monster: m.Groups[1].Value, room: int.Parse(m.Groups[2].Value))).ToList();
+        for (int i = 0; i < moves.Count; i++)
+        {
+            int next = moves.FindIndex(i + 1, m => m.monster == moves[i].monster);
+            if (moves[i].room < 0 && next > 0)
+            {
+                Assert.Contains(moves[i].room, Game.This.settingManager.mapPoints.Find(p => p.value == moves[next].room).output);
+            }
+        }
     }
 
     [Fact]
