@@ -115,13 +115,13 @@ public class Monster
         // a dead end.
         if (_currentStepBack > 0)
         {
-            int _randomInput = _currentRoom.input.Length; //Кол-во входов
-            int _newRoomNum = _currentRoom.input[Random.Range(0, _randomInput)]; //Куда пойти из входов
+            int _inputLength = _currentRoom.input.Length; //Кол-во входов
+            int _newRoomNum = _currentRoom.input[Random.Range(0, _inputLength)]; //Куда пойти из входов
             int _newListId = _currentMapping.FindIndex(x => x.value == _newRoomNum); //Перевод в ID
             // While no input room has space the monster waits in place, as for the outputs below.
             while (!Game.This.roomScripts[_newListId].IsHavePlace())
             {
-                _newRoomNum = _currentRoom.input[Random.Range(0, _randomInput)];
+                _newRoomNum = _currentRoom.input[Random.Range(0, _inputLength)];
                 _newListId = _currentMapping.FindIndex(x => x.value == _newRoomNum);
                 yield return new WaitForSeconds(0.5f);
             }
@@ -134,8 +134,8 @@ public class Monster
         }
         else
         {
-            int _randomOutput = _currentRoom.output.Length;
-            if (_randomOutput == 0) //Если нет выходов, то попытка уйти и возврат
+            int _outputLength = _currentRoom.output.Length;
+            if (_outputLength == 0) //Если нет выходов, то попытка уйти и возврат
             {
                 if (!Game.This.roomScripts[_roomListId].IsDoorClosed())
                 {
@@ -189,11 +189,11 @@ public class Monster
             }
             else //Если есть выходы, то переход в рандомный выход
             {
-                int _newRoomNum = _currentRoom.output[Random.Range(0, _randomOutput)]; //Куда пойти из выходов
+                int _newRoomNum = _currentRoom.output[Random.Range(0, _outputLength)]; //Куда пойти из выходов
                 int _newListId = _currentMapping.FindIndex(x => x.value == _newRoomNum); //Перевод в ID
                 while (!Game.This.roomScripts[_newListId].IsHavePlace())
                 {
-                    _newRoomNum = _currentRoom.output[Random.Range(0, _randomOutput)];
+                    _newRoomNum = _currentRoom.output[Random.Range(0, _outputLength)];
                     _newListId = _currentMapping.FindIndex(x => x.value == _newRoomNum);
                     // The wait lets other monsters leave so a room can free up; the monster stays
                     // put and is not moved while this runs.
