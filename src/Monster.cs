@@ -40,8 +40,7 @@ public class Monster
     public Monster(int _monsterId)
     {
         lastMonsterSound = 0f;
-        var settingManager = Game.This.settingManager;
-        int _currentNight = settingManager.currentNight;
+        int _currentNight = Game.This.settingManager.currentNight;
 
         var _currentSetting = Game.This.settingManager.monsterSettings[_currentNight][_monsterId];
 
