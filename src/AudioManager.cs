@@ -40,11 +40,10 @@ public class AudioManager : MonoBehaviour
         }
     }
 
-    public void DoorClick(bool _isOpen)
+    public void DoorClick(bool _isClosed)
     {
-        // Index 0 is the closing clip and index 1 the opening one, because callers pass the door
-        // toggle state, where true means closed.
-        buttonsClick.clip = doorOpenCloseClip[_isOpen ? 0 : 1];
+        // Index 0 is the closing clip and index 1 the opening one.
+        buttonsClick.clip = doorOpenCloseClip[_isClosed ? 0 : 1];
         buttonsClick.Play();
     }
 
