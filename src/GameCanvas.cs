@@ -51,18 +51,18 @@ public class GameCanvas : MonoBehaviour
     /// Closing a door (isOn true) adds doorEnergySpeed to the consumption and opening it takes it
     /// away again, so every toggle change must come through here to keep the total balanced.
     /// </summary>
-    public void LeftDoorChange(Toggle _isOn) //Левая дверь
+    public void LeftDoorChange(Toggle _doorToggle) //Левая дверь
     {
         if(!isHaveEnergy)
         {
             // With no energy the toggle is forced back open and nothing else changes.
-            _isOn.isOn = false;
+            _doorToggle.isOn = false;
             return;
         }
 
-        doorSprites[0].enabled = _isOn.isOn; //Закрытие или открытие
-        Game.This.audioManager.DoorClick(_isOn.isOn); //Звук
-        if (_isOn.isOn) //Если закрыта
+        doorSprites[0].enabled = _doorToggle.isOn; //Закрытие или открытие
+        Game.This.audioManager.DoorClick(_doorToggle.isOn); //Звук
+        if (_doorToggle.isOn) //Если закрыта
         {
             LeftDoorLever.sprite = SideDoorLeverUp; //Рычаг наверху
             Game.This.globalUpdate.EditConsumption(doorEnergySpeed); //Траты энергии
@@ -74,17 +74,17 @@ public class GameCanvas : MonoBehaviour
         }
     }
 
-    public void CenterDoorChange(Toggle _isOn) //Центральная дверь
+    public void CenterDoorChange(Toggle _doorToggle) //Центральная дверь
     {
         if (!isHaveEnergy)
         {
-            _isOn.isOn = false;
+            _doorToggle.isOn = false;
             return;
         }
 
-        doorSprites[1].enabled = _isOn.isOn;
-        Game.This.audioManager.DoorClick(_isOn.isOn);
-        if (_isOn.isOn)
+        doorSprites[1].enabled = _doorToggle.isOn;
+        Game.This.audioManager.DoorClick(_doorToggle.isOn);
+        if (_doorToggle.isOn)
         {
             CenterDoorLever.sprite = CenterDoorLeverUp;
             Game.This.globalUpdate.EditConsumption(doorEnergySpeed);
@@ -96,17 +96,17 @@ public class GameCanvas : MonoBehaviour
         }
     }
 
-    public void RightDoorChange(Toggle _isOn) //Правая дверь
+    public void RightDoorChange(Toggle _doorToggle) //Правая дверь
     {
         if (!isHaveEnergy)
         {
-            _isOn.isOn = false;
+            _doorToggle.isOn = false;
             return;
         }
 
-        doorSprites[2].enabled = _isOn.isOn;
-        Game.This.audioManager.DoorClick(_isOn.isOn);
-        if (_isOn.isOn)
+        doorSprites[2].enabled = _doorToggle.isOn;
+        Game.This.audioManager.DoorClick(_doorToggle.isOn);
+        if (_doorToggle.isOn)
         {
             // The right lever uses the up and down sprites the other way round from the left
             // lever.
