@@ -25,22 +25,22 @@ public class CameraLightClick : MonoBehaviour, IPointerDownHandler, IPointerUpHa
 
         // Ids 0 to 2 are the doors, 3 is the room light; a closed door means there is nothing to
         // see behind it.
-        if (lightId < 3 && Game.This.gameCanvas.doorSprites[lightId].enabled) //Проверка на то, что дверь закрыта
+        if (lightId < (int)Game.LightPlace.RoomLight && Game.This.gameCanvas.doorSprites[lightId].enabled) //Проверка на то, что дверь закрыта
         {
             return;
         }
 
         switch (lightId)
         {
-            case 0:
+            case (int)Game.LightPlace.LeftDoor:
                 // Exactly one monster at this door triggers the scare; with two or more it does
                 // not.
                 isScared = Game.This.roomDoor_Left._currentMonsterNum == 1 ? true : false;
                 break;
-            case 1:
+            case (int)Game.LightPlace.CenterDoor:
                 isScared = Game.This.roomDoor_Center._currentMonsterNum == 1 ? true : false;
                 break;
-            case 2:
+            case (int)Game.LightPlace.RightDoor:
                 isScared = Game.This.roomDoor_Right._currentMonsterNum == 1 ? true : false;
                 break;
         }

@@ -189,7 +189,7 @@ public class GameCanvas : MonoBehaviour
         }
 
         // Id 3 lights the room on the current camera; ids 0 to 2 light the doors.
-        if (_lightId == 3)
+        if (_lightId == (int)Game.LightPlace.RoomLight)
         {
             Game.This.EnableRoomLight(_isOn, _currentCamera);
         }
@@ -217,10 +217,10 @@ public class GameCanvas : MonoBehaviour
 
         Debug.Log("DIsEnerg");
 
-        OnOffLight(false, 0);
-        OnOffLight(false, 1);
-        OnOffLight(false, 2);
-        OnOffLight(false, 3);
+        OnOffLight(false, (int)Game.LightPlace.LeftDoor);
+        OnOffLight(false, (int)Game.LightPlace.CenterDoor);
+        OnOffLight(false, (int)Game.LightPlace.RightDoor);
+        OnOffLight(false, (int)Game.LightPlace.RoomLight);
 
         isHaveEnergy = false;
     }
