@@ -70,7 +70,7 @@ public abstract class Room_Abs : MonoBehaviour
             }
         }
         currentMonsters[_monsterPlace] = Game.MonsterType.Empty;
-        monsterPlaces[_monsterPlace].sprite = Game.This.monsterSprites[0];
+        monsterPlaces[_monsterPlace].sprite = Game.This.monsterSprites[(int)Game.MonsterType.Empty];
         monsterPlaces[_monsterPlace].enabled = false;
     }
 
