@@ -46,7 +46,7 @@ public class GlobalUpdate : MonoBehaviour
         // 24 steps of 15 minutes make six hours; with nightDuration 300, each step is 12.5
         // seconds.
         int steps = 24; //Кол-во обновлений за ночь, каждое по 15 минут
-        float tickStep = (float)nightDuration / (float)steps;
+        float tickStep = (float)nightDuration / steps;
 
         int hours = 0;
         int minutes = 0;
