@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Shows the try-again panel; _EnableAll is private and has no caller in the code shown.
+/// Shows the try-again panel; _EnableAll is private and has no caller.
 /// </summary>
 public class Monsters : MonoBehaviour
 {
